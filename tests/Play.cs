@@ -1,0 +1,39 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[CollectionDefinition("Engine")]
+public class EngineCollection { }
+
+/// <summary>
+/// Plays scenes through the host's builders and commands; a test fails on any error or exception
+/// that the engine logged.
+/// </summary>
+[Collection("Engine")]
+public abstract class Play : IDisposable
+{
+    protected Play() { Engine.Output = null; }
+
+    public void Dispose()
+    {
+        Assert.True(Engine.Errors == 0, string.Join("\n", Engine.Log.Where(l => l.StartsWith("e"))));
+    }
+
+    protected static void Start(string scene, params (string key, int value)[] prefs)
+    {
+        Engine.Reset();
+        foreach (var (key, value) in prefs) { PlayerPrefs.SetInt(key, value); }
+        Scenes.Start(scene);
+    }
+
+    protected static void Do(params string[] commands)
+    {
+        foreach (string command in commands) { Commands.Run(command); }
+    }
+
+    protected static void Saw(string line) { Assert.Contains(line, Engine.Log); }
+    protected static void NotSaw(string line) { Assert.DoesNotContain(line, Engine.Log); }
+    protected static bool Shown(string name) { return Commands.Named(name).activeInHierarchy; }
+    protected static int Pref(string key) { return PlayerPrefs.GetInt(key); }
+}
