@@ -69,7 +69,7 @@ public static class Scenes
     static void StageSelect()
     {
         StageSelectManager s = Obj("StageSelectManager").AddComponent<StageSelectManager>();
-        s.stageBtns = Buttons(0, 24, "StageBtn", (i, b) =>
+        s.stageBtns = Buttons(24, i => "StageBtn" + (i + 1), (i, b) =>
         {
             b.color = new Color(0.5f, 0.5f, 0.5f, 1);
             Obj("OK", b.gameObject);
@@ -90,7 +90,7 @@ public static class Scenes
     static void ItemLibrary()
     {
         ItemLibraryManager m = Obj("ItemLibraryManager").AddComponent<ItemLibraryManager>();
-        m.thumbnails = Buttons(0, 27, "Thumbnail", (i, b) => () => m.TapThumbnail(i));
+        m.thumbnails = Buttons(27, i => "Thumbnail" + i, (i, b) => () => m.TapThumbnail(i));
         Fill(m, "dialogPanel");
     }
 
@@ -98,7 +98,7 @@ public static class Scenes
     static void PictureLibrary()
     {
         PictureLibraryManager m = Obj("Manager").AddComponent<PictureLibraryManager>();
-        m.thumbnails = Buttons(0, 33, "Thumbnail", (i, b) =>
+        m.thumbnails = Buttons(33, i => "Thumbnail" + i, (i, b) =>
         {
             // Two pictures share each of the 16 hint keys.
             GameObject key = Obj("HintKey", b.gameObject, false);
@@ -277,12 +277,12 @@ public static class Scenes
         return Obj("StageManager").AddComponent<T>();
     }
 
-    /// <summary>Buttons named prefix+index with an Image and an EventTrigger wired to a tap.</summary>
-    static Image[] Buttons(int first, int count, string prefix, Func<int, Image, Action> tap)
+    /// <summary>An array of buttons, each with an Image and an EventTrigger wired to a tap.</summary>
+    static Image[] Buttons(int count, Func<int, string> name, Func<int, Image, Action> tap)
     {
-        return Enumerable.Range(first, count).Select(i =>
+        return Enumerable.Range(0, count).Select(i =>
         {
-            Image b = Obj(prefix + i).AddComponent<Image>();
+            Image b = Obj(name(i)).AddComponent<Image>();
             b.gameObject.AddComponent<EventTrigger>().onTap = tap(i, b);
             return b;
         }).ToArray();

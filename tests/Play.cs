@@ -8,9 +8,8 @@ public class EngineCollection { }
 
 /// <summary>
 /// Plays scenes through the host's builders and commands; a test fails on any error or exception
-/// that the engine logged.
+/// that the engine logged. Each test class joins the one collection, as the engine is static.
 /// </summary>
-[Collection("Engine")]
 public abstract class Play : IDisposable
 {
     protected Play() { Engine.Output = null; }
@@ -25,6 +24,7 @@ public abstract class Play : IDisposable
         Engine.Reset();
         foreach (var (key, value) in prefs) { PlayerPrefs.SetInt(key, value); }
         Scenes.Start(scene);
+        Engine.Step();
     }
 
     protected static void Do(params string[] commands)
@@ -32,7 +32,10 @@ public abstract class Play : IDisposable
         foreach (string command in commands) { Commands.Run(command); }
     }
 
-    protected static void Saw(string line) { Assert.Contains(line, Engine.Log); }
+    protected static void Saw(string line)
+    {
+        Assert.True(Engine.Log.Contains(line), "not in the log: " + line + "\n" + string.Join("\n", Engine.Log));
+    }
     protected static void NotSaw(string line) { Assert.DoesNotContain(line, Engine.Log); }
     protected static bool Shown(string name) { return Commands.Named(name).activeInHierarchy; }
     protected static int Pref(string key) { return PlayerPrefs.GetInt(key); }

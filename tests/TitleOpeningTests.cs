@@ -2,6 +2,7 @@ using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
+[Collection("Engine")]
 public class TitleOpeningTests : Play
 {
     [Fact]
@@ -55,7 +56,7 @@ public class TitleOpeningTests : Play
         Assert.Equal("Stage1", Engine.SceneName);
         Assert.Equal(1, Pref("FirstOpen"));
 
-        Do("scene Opening");
+        Do("scene Opening", "wait 0.02");
         Assert.True(Shown("returnBtn"));
         Do("tap TapReturnBtn");
         Assert.Equal("StageSelect", Engine.SceneName);

@@ -130,7 +130,7 @@ namespace UnityEngine
         public Transform transform { get { return gameObject.transform; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
-        internal override bool Dead { get { return destroyed || (gameObject != null && gameObject.destroyed); } }
+        internal override bool Dead { get { return destroyed || (!ReferenceEquals(gameObject, null) && gameObject.destroyed); } }
 
         public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
     }
