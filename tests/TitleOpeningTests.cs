@@ -16,8 +16,10 @@ public class TitleOpeningTests : Play
         Assert.True(Shown("awakeAdObj"));
         Saw("texture awakeAdImg = 2x1");
 
-        Do("tap TapAwakeAd", "tap TapStartBtn");
+        Do("tap TapAwakeAd", "tap TapAdCloseBtn");
         Saw("url https://apps.example.com/promo");
+        Assert.Null(GameObject.Find("awakeAdObj"));
+        Do("tap TapStartBtn");
         Assert.Equal("Opening", Engine.SceneName);
     }
 
@@ -30,13 +32,11 @@ public class TitleOpeningTests : Play
         Assert.False(Shown("awakeAdObj"));
         Assert.False(Shown("loadPanel"));
 
-        Do("tap TapDelete");
-        Assert.False(PlayerPrefs.HasKey("CLEAR"));
-        Do("tap TapAdCloseBtn");
-        Saw("sound s_OK");
-        PlayerPrefs.SetInt("FirstOpen", 1);
         Do("tap TapStartBtn");
         Assert.Equal("StageSelect", Engine.SceneName);
+        Do("scene Title", "tap TapDelete");
+        Assert.False(PlayerPrefs.HasKey("CLEAR"));
+        Assert.False(PlayerPrefs.HasKey("FirstOpen"));
     }
 
     [Fact]
@@ -58,12 +58,14 @@ public class TitleOpeningTests : Play
 
         Do("scene Opening", "wait 0.02");
         Assert.True(Shown("returnBtn"));
-        Do("tap TapReturnBtn");
+        Engine.Log.Clear();
+        Do("wait 3", "tap TapReturnBtn", "wait 12");
         Assert.Equal("StageSelect", Engine.SceneName);
+        NotSaw("sound opEnd");
     }
 
     [Fact]
-    public void An_ad_that_fails_to_load_is_asked_for_again_after_ten_seconds()
+    public void Ads_retry_a_failed_load_after_ten_seconds_and_pause_music_while_open()
     {
         Engine.Reset();
         MobileAds.noFill = true;
@@ -76,6 +78,12 @@ public class TitleOpeningTests : Play
         Do("wait 0.2");
         Saw("analytics adManager {Reward: Request}");
         Saw("analytics adManager {Inter: Request}");
+
+        MobileAds.noFill = false;
+        Do("wait 10", "tap OpenInter");
+        Saw("ad InterstitialAd inter_And shown");
+        Saw("music pause");
+        Saw("music resume");
     }
 
     [Fact]
