@@ -30,6 +30,8 @@ public class MenuTests : Play
         Assert.Equal("StageSelect", Engine.SceneName);
         Do("tap StageBtn3");
         Assert.Equal("Stage3", Engine.SceneName);
+        Do("scene StageSelect", "wait 0.02", "tap TapOpeningBtn");
+        Assert.Equal("Opening", Engine.SceneName);
     }
 
     [Fact]
@@ -53,6 +55,9 @@ public class MenuTests : Play
         Assert.False(Shown("appsPanel"));
         Do("tap TapSettingBtn", "tap TapFooterCancelBtn");
         Assert.False(Shown("settingPanel"));
+        Do("tap TapFollowBtn", "tap TapReviewBtn", "tap TapInfoBtn");
+        Saw("url https://twitter.com/FENSATIX_Games?lang=ja");
+        Saw("url https://zennelio.co.jp/");
 
         Do("tap TapItemLibraryBtn");
         Assert.Equal(0, Pref("ITEM_NEW"));

@@ -70,6 +70,8 @@ public class TitleOpeningTests : Play
         Engine.Reset();
         MobileAds.noFill = true;
         Scenes.Start("Title");
+        Saw("ad banner 300x250 rectangle_CL_And hidden");
+        Saw("ad banner 300x250 rectangle_GO_And hidden");
         Saw("analytics adManager {Reward: Fail to Load}");
         Saw("analytics adManager {Inter: Faild to Load}");
         Engine.Log.Clear();
