@@ -35,8 +35,8 @@ public class TitleOpeningTests : Play
         Do("tap TapStartBtn");
         Assert.Equal("StageSelect", Engine.SceneName);
         Do("scene Title", "tap TapDelete");
-        Assert.False(PlayerPrefs.HasKey("CLEAR"));
-        Assert.False(PlayerPrefs.HasKey("FirstOpen"));
+        Assert.Equal(0, Pref("CLEAR"));
+        Assert.Equal(0, Pref("FirstOpen"));
     }
 
     [Fact]

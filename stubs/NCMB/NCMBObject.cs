@@ -13,9 +13,7 @@ namespace NCMB
 {
     public class NCMBException : Exception
     {
-        public string ErrorCode { get; private set; }
-
-        public NCMBException(string errorCode, string message) : base(message) { ErrorCode = errorCode; }
+        public NCMBException(string message) : base(message) { }
     }
 
     public class NCMBObject
@@ -79,9 +77,9 @@ namespace NCMB.Internal
             full = Path.Combine(Root, path);
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
-                return new NCMBException("E100001", "The network is not reachable.");
+                return new NCMBException("E100001 The network is not reachable.");
             }
-            return File.Exists(full) ? null : new NCMBException("E404001", "No data available: " + path);
+            return File.Exists(full) ? null : new NCMBException("E404001 No data available: " + path);
         }
 
         internal static void Connect(ConnectType type, string path, HttpClientCallback callback)

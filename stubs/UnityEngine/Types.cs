@@ -155,7 +155,6 @@ namespace UnityEngine
 
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { return ints.TryGetValue(key, out int v) ? v : defaultValue; }
-        public static bool HasKey(string key) { return ints.ContainsKey(key); }
 
         public static void SetInt(string key, int value)
         {
