@@ -26,6 +26,7 @@ public class UIManager : MonoBehaviour
     {
         clearPanel.SetActive(true);
         clearImage.sprite = Resources.Load<Sprite>(path);
+        AdManager.instance.OpenRectangle_CL(true);
     }
 
     //ゲームオーバー画面
@@ -33,6 +34,7 @@ public class UIManager : MonoBehaviour
     {
         outPanel.SetActive(true);
         outImage.sprite = Resources.Load<Sprite>(path);
+        AdManager.instance.OpenRectangle_GO(true);
     }
 
     //アイテム取得ダイアログ

@@ -9,6 +9,7 @@ public class LateStageTests : Play
     {
         Assert.True(Shown(panel));
         Saw("sprite " + (panel == "clearPanel" ? "clearImage" : "outImage") + " = " + sprite);
+        Saw("ad banner 300x250 rectangle_" + (panel == "clearPanel" ? "CL" : "GO") + "_And shown");
     }
 
     [Fact]

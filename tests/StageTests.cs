@@ -11,6 +11,7 @@ public class StageTests : Play
         Saw("sprite clearImage = " + sprite);
         Assert.Equal(stage, Pref("CLEAR"));
         Assert.False(Shown("hintBtn"));
+        Saw("ad banner 300x250 rectangle_CL_And shown");
     }
 
     static void Out(string sprite)
@@ -18,6 +19,7 @@ public class StageTests : Play
         Assert.True(Shown("outPanel"));
         Saw("sprite outImage = " + sprite);
         Assert.False(Shown("clearPanel"));
+        Saw("ad banner 300x250 rectangle_GO_And shown");
     }
 
     [Fact]
