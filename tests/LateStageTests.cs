@@ -5,13 +5,6 @@ using Xunit;
 [Collection("Engine")]
 public class LateStageTests : Play
 {
-    static void Ended(string panel, string sprite)
-    {
-        Assert.True(Shown(panel));
-        Saw("sprite " + (panel == "clearPanel" ? "clearImage" : "outImage") + " = " + sprite);
-        Saw("ad banner 300x250 rectangle_" + (panel == "clearPanel" ? "CL" : "GO") + "_And shown");
-    }
-
     [Fact]
     public void Stage0_plays_its_intro_and_leads_to_stage24()
     {

@@ -37,6 +37,15 @@ public abstract class Play : IDisposable
         Assert.True(Engine.Log.Contains(line), "not in the log: " + line + "\n" + string.Join("\n", Engine.Log));
     }
     protected static void NotSaw(string line) { Assert.DoesNotContain(line, Engine.Log); }
+    /// <summary>
+    /// A stage ended on its clear or game-over panel: shown, its picture set, its rectangle ad shown.
+    /// </summary>
+    protected static void Ended(string panel, string sprite)
+    {
+        Assert.True(Shown(panel));
+        Saw("sprite " + (panel == "clearPanel" ? "clearImage" : "outImage") + " = " + sprite);
+        Saw("ad banner 300x250 rectangle_" + (panel == "clearPanel" ? "CL" : "GO") + "_And shown");
+    }
     protected static bool Shown(string name) { return Commands.Named(name).activeInHierarchy; }
     protected static int Pref(string key) { return PlayerPrefs.GetInt(key); }
 }

@@ -7,19 +7,15 @@ public class StageTests : Play
 {
     static void Cleared(string sprite, int stage)
     {
-        Assert.True(Shown("clearPanel"));
-        Saw("sprite clearImage = " + sprite);
+        Ended("clearPanel", sprite);
         Assert.Equal(stage, Pref("CLEAR"));
         Assert.False(Shown("hintBtn"));
-        Saw("ad banner 300x250 rectangle_CL_And shown");
     }
 
     static void Out(string sprite)
     {
-        Assert.True(Shown("outPanel"));
-        Saw("sprite outImage = " + sprite);
+        Ended("outPanel", sprite);
         Assert.False(Shown("clearPanel"));
-        Saw("ad banner 300x250 rectangle_GO_And shown");
     }
 
     [Fact]
