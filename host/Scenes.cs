@@ -11,8 +11,8 @@ using UnityEngine.UI;
 
 public static class Scenes
 {
-    // The promo record and its localized files in the NCMB store (stubs/ncmb).
-    const string PromoId = "promoPanel01";
+    // The Android and iOS promo records and their localized files in the NCMB store (stubs/ncmb).
+    const string PromoId = "promoPanel01", PromoIosId = "promoPanel02";
     static readonly string[] PromoFiles = { "promo_jp.png", "promo_en.png", "promo_cn.png", "promo_tw.png", "promo_ko.png" };
 
     /// <summary>A fresh start of the game at the scene.</summary>
@@ -54,6 +54,7 @@ public static class Scenes
     {
         TitleManager m = Obj("TitleManager").AddComponent<TitleManager>();
         m.objID_and = PromoId;
+        m.objID_ios = PromoIosId;
         m.file_localize = PromoFiles;
         Fill(m, "loadPanel awakeAdObj");
     }
@@ -113,6 +114,7 @@ public static class Scenes
     {
         EndingManager m = Obj("EndingManager").AddComponent<EndingManager>();
         m.objID_and = PromoId;
+        m.objID_ios = PromoIosId;
         m.file_localize = PromoFiles;
         m.fadePanel = Obj("fadePanel");
         m.fadePanel_image = m.fadePanel.AddComponent<Image>();

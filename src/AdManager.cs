@@ -84,9 +84,8 @@ public class AdManager : MonoBehaviour {
 	//===== Banner =====//
 	private void RequestBanner()
     {
-        // Only the Android unit IDs are read here, on every platform; the iOS fields are not used
-        // by this code.
-        string adUnitId = banner_And;
+        // The iOS unit IDs on an iPhone, the Android ones elsewhere.
+        string adUnitId = Application.platform == RuntimePlatform.IPhonePlayer ? banner_iOS : banner_And;
 
         // Create a 320x50 banner at the bottom of the screen.
         banner_View = new BannerView(adUnitId, AdSize.Banner, AdPosition.Bottom);
@@ -133,7 +132,7 @@ public class AdManager : MonoBehaviour {
 	//RectangleBanner
 	private void RequestRectangle_CL_Banner()
     {
-        string adUnitId =  rectangle_CL_And;
+        string adUnitId = Application.platform == RuntimePlatform.IPhonePlayer ? rectangle_CL_iOS : rectangle_CL_And;
 
         // Create a 300x250 banner at the bottom of the screen.
         rectangle_CL_View = new BannerView(adUnitId, AdSize.MediumRectangle, AdPosition.Bottom);
@@ -173,7 +172,7 @@ public class AdManager : MonoBehaviour {
     //rectangleBanner_GameOver
     private void RequestRectangle_GO_Banner()
     {
-        string adUnitId = rectangle_GO_And;
+        string adUnitId = Application.platform == RuntimePlatform.IPhonePlayer ? rectangle_GO_iOS : rectangle_GO_And;
 
         // Create a 300x250 banner at the bottom of the screen.
         rectangle_GO_View = new BannerView(adUnitId, AdSize.MediumRectangle, AdPosition.Bottom);
@@ -214,7 +213,7 @@ public class AdManager : MonoBehaviour {
     //===== cominging soon =====//
     private void RequestInterstitial()
     {
-        string adUnitId = inter_And;
+        string adUnitId = Application.platform == RuntimePlatform.IPhonePlayer ? inter_iOS : inter_And;
 
         // Create an interstitial.
         interstitial = new InterstitialAd(adUnitId);
@@ -248,11 +247,16 @@ public class AdManager : MonoBehaviour {
     
     void ReloadInter()
     {
-        // With no network the retry is dropped and not rescheduled; the next load happens only on
-        // another RequestInterstitial call.
+        // With no network the retry is put off another 10 seconds. The failed ad is destroyed
+        // before RequestInterstitial replaces the field.
         if(Application.internetReachability != NetworkReachability.NotReachable)
         {
+            interstitial.Destroy();
             RequestInterstitial();
+        }
+        else
+        {
+            Invoke("ReloadInter", 10f);
         }
     }
 
@@ -291,7 +295,7 @@ public class AdManager : MonoBehaviour {
     //=====  reward ====//
     void RequestRewardBasedVideo()
     {
-        string adUnitId = reward_And;
+        string adUnitId = Application.platform == RuntimePlatform.IPhonePlayer ? reward_iOS : reward_And;
 
         // Create an empty ad request.
         AdRequest request = new AdRequest.Builder().Build();
@@ -307,7 +311,7 @@ public class AdManager : MonoBehaviour {
 
     public void HandleRewardBasedVideoFailedToLoad(object sender, AdFailedToLoadEventArgs args)
     {
-        // Same 10-second delayed retry as the interstitial, skipped later if the device is
+        // Same 10-second delayed retry as the interstitial, put off again while the device is
         // offline.
         Invoke("ReloadReward", 10f);
 
@@ -323,6 +327,10 @@ public class AdManager : MonoBehaviour {
         if(Application.internetReachability != NetworkReachability.NotReachable)
         {
             RequestRewardBasedVideo();
+        }
+        else
+        {
+            Invoke("ReloadReward", 10f);
         }
     }
 

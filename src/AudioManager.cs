@@ -24,14 +24,15 @@ public class AudioManager : MonoBehaviour {
   {
     if(instance != null){
       Destroy(this.gameObject);
+      return;
     }else if(instance == null){
       instance = this;
     }
 
     DontDestroyOnLoad(this.gameObject);
 
-    // The static source is assigned even in a duplicate that is about to be destroyed, so it can
-    // point at that duplicate's AudioSource.
+    // A duplicate that is about to be destroyed returns above, so the static source stays the
+    // first instance's AudioSource.
     audioSource = this.gameObject.GetComponent<AudioSource>();
   }
 

@@ -445,7 +445,8 @@ public class EndingManager : MonoBehaviour
 
     public void TapIcon1obj()
     {
-        // icon1URL stays null until GetIcon1Data succeeds.
+        // icon1URL stays null until GetIcon1Data succeeds, and a tap before that does nothing.
+        if (icon1URL == null) { return; }
         Application.OpenURL(icon1URL);
 
         var parameters = new Dictionary<string, object>();
@@ -455,6 +456,7 @@ public class EndingManager : MonoBehaviour
 
     public void TapIcon2obj()
     {
+        if (icon2URL == null) { return; }
         Application.OpenURL(icon2URL);
 
         var parameters = new Dictionary<string, object>();
@@ -464,6 +466,7 @@ public class EndingManager : MonoBehaviour
 
     public void TapIcon3obj()
     {
+        if (icon3URL == null) { return; }
         Application.OpenURL(icon3URL);
 
         var parameters = new Dictionary<string, object>();
@@ -476,8 +479,8 @@ public class EndingManager : MonoBehaviour
     private void GetPanelAdData()
     {
         NCMBObject awakeAdData = new NCMBObject("skipwork");
-        // Always uses objID_and; objID_ios is not read here.
-        awakeAdData.ObjectId = objID_and;
+        // objID_ios on an iPhone, objID_and elsewhere.
+        awakeAdData.ObjectId = Application.platform == RuntimePlatform.IPhonePlayer ? objID_ios : objID_and;
         awakeAdData.FetchAsync((NCMBException e) =>
         {
             if (e == null)

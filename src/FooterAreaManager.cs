@@ -370,7 +370,8 @@ public class FooterAreaManager : MonoBehaviour
 
     public void TapIcon1obj()
     {
-        // icon1URL stays null until the record fetch succeeds, so a tap before that passes null.
+        // icon1URL stays null until the record fetch succeeds, and a tap before that does nothing.
+        if(icon1URL == null) { return; }
         Application.OpenURL(icon1URL);
 
         AnalyticsEvent.Custom("iconLink", new Dictionary<string, object>
@@ -382,6 +383,7 @@ public class FooterAreaManager : MonoBehaviour
 
     public void TapIcon2obj()
     {
+        if(icon2URL == null) { return; }
         Application.OpenURL(icon2URL);
 
         AnalyticsEvent.Custom("iconLink", new Dictionary<string, object>
@@ -393,6 +395,7 @@ public class FooterAreaManager : MonoBehaviour
 
     public void TapIcon3obj()
     {
+        if(icon3URL == null) { return; }
         Application.OpenURL(icon3URL);
 
         AnalyticsEvent.Custom("iconLink", new Dictionary<string, object>

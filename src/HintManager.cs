@@ -237,7 +237,7 @@ public class HintManager : MonoBehaviour
     
     /// <summary>
     /// Replays saved unlocks when the panel starts; ReturnReward then writes the same PlayerPrefs
-    /// keys again and sends the analytics events again.
+    /// keys again but sends the analytics events only for a new unlock.
     /// </summary>
     void CheckViewReward(){
         //hintあるか確認
@@ -310,18 +310,18 @@ public class HintManager : MonoBehaviour
             viewAnswerBtn.SetActive(true);
             viewAnswerBtn_img.sprite = Resources.Load<Sprite>("Localize/"+viewAnswerBtnSprite);
         
+            if(PlayerPrefs.GetInt("VIEW_HINT"+thisStageNo)!=1){ Hint_SendAnalytics(); }
             // Saved in PlayerPrefs so the unlock survives restarts; PlayerPrefs is written to disk
             // on a normal quit or an explicit Save.
             PlayerPrefs.SetInt("VIEW_HINT"+thisStageNo, 1);
-            Hint_SendAnalytics();
 
         }else if(returnNo == 2){
             viewAnswerBtn.SetActive(false);
             answerLog.SetActive(true);
             SearchAnswer();
 
+            if(PlayerPrefs.GetInt("VIEW_ANSWER"+thisStageNo)!=1){ Answer_SendAnalytics(); }
             PlayerPrefs.SetInt("VIEW_ANSWER"+thisStageNo, 1);
-            Answer_SendAnalytics();
         }
     }
 

@@ -154,7 +154,7 @@ public class Stage11Manager : MonoBehaviour
         }
 
         uiManager.StageClear("cl,go/cl6");
-        AudioManager.instance.SoundSE("GO_a");
+        AudioManager.instance.SoundSE("CL_a");
         PlayerPrefs.SetInt("PICTURE16", 1);
 
         SendAnalytics("CL");
@@ -235,10 +235,6 @@ public class Stage11Manager : MonoBehaviour
         jimi1.SetActive(false);
         boss30.SetActive(true);
         jimi2.SetActive(true);
-        // These BGM and SE calls also run once more inside the pause check below, so with sound
-        // unpaused they happen twice.
-        AudioManager.instance.ChangeBGM("no");
-        AudioManager.instance.SoundSE("band");
 
         // The audience and ota move in one second after the band starts.
         Invoke("SetAudience", 1f);

@@ -95,7 +95,7 @@ public class TitleManager : MonoBehaviour
     void GetAwakeAdData()
     {
         NCMBObject awakeAdData = new NCMBObject("skipwork");
-        awakeAdData.ObjectId = objID_and;
+        awakeAdData.ObjectId = Application.platform == RuntimePlatform.IPhonePlayer ? objID_ios : objID_and;
         awakeAdData.FetchAsync((NCMBException e) =>
         {
             if (e == null)

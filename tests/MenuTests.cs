@@ -171,6 +171,12 @@ public class MenuTests : Play
         Do("scene End", "wait 0.02", "tap TapReviewYes");
         Saw("url https://play.google.com/store/apps/details?id=com.ZenneLio.skipwork");
         Assert.Equal("StageSelect", Engine.SceneName);
+
+        Engine.Reset();
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Scenes.Start("End");
+        Do("wait 0.02", "tap TapAwakeAd");
+        Saw("url https://apps.example.com/promo_ios");
     }
 
     [Fact]

@@ -107,6 +107,13 @@ public class StageTests : Play
         Cleared("cl6", 11);
         Assert.Equal(1, Pref("PICTURE16"));
         Assert.Equal(1, Pref("ITEM11"));
+        Assert.Single(Engine.Log, l => l == "music BGM_no");
+        Assert.Single(Engine.Log, l => l == "sound band");
+
+        Start("Stage11");
+        AudioManager.pause = true;
+        Do("tap TapTrash_R", "tap TapStick", "drag Stage11_Item1 drum");
+        NotSaw("music BGM_no");
 
         Start("Stage11");
         Do("tap TapTrash_R", "tap TapStick", "drag Stage11_Item1 taiko", "wait 3");

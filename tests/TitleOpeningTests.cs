@@ -21,6 +21,12 @@ public class TitleOpeningTests : Play
         Assert.Null(GameObject.Find("awakeAdObj"));
         Do("tap TapStartBtn");
         Assert.Equal("Opening", Engine.SceneName);
+
+        Engine.Reset();
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Scenes.Start("Title");
+        Do("wait 0.4", "tap TapAwakeAd");
+        Saw("url https://apps.example.com/promo_ios");
     }
 
     [Fact]
@@ -86,6 +92,13 @@ public class TitleOpeningTests : Play
         Saw("ad InterstitialAd inter_And shown");
         Saw("music pause");
         Saw("music resume");
+
+        Engine.Reset();
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        Scenes.Start("Title");
+        Do("tap OpenInter");
+        Saw("ad banner 320x50 banner_iOS hidden");
+        Saw("ad InterstitialAd inter_iOS shown");
     }
 
     [Fact]
@@ -100,5 +113,9 @@ public class TitleOpeningTests : Play
         Saw("sound s_OK");
         AudioManager.instance.ChangeBGM("end");
         Saw("music BGM_end");
+
+        // The first scene loaded again brings a second AudioManager, which destroys itself.
+        Scenes.Start("Title");
+        Assert.True(AudioManager.audioSource);
     }
 }

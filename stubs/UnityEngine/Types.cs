@@ -125,14 +125,18 @@ namespace UnityEngine
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
+    public enum RuntimePlatform { Android, IPhonePlayer }
+
     /// <summary>
-    /// Settings from the environment: SYSTEM_LANGUAGE (a SystemLanguage name, English when unset)
-    /// and INTERNET (none for offline). Tests may set them.
+    /// Settings from the environment: SYSTEM_LANGUAGE (a SystemLanguage name, English when unset),
+    /// INTERNET (none for offline) and RUNTIME_PLATFORM (Android when unset, or IPhonePlayer).
+    /// Tests may set them.
     /// </summary>
     public static class Application
     {
         public static SystemLanguage systemLanguage { get; set; }
         public static NetworkReachability internetReachability { get; set; }
+        public static RuntimePlatform platform { get; set; }
 
         static Application() { ReadSettings(); }
 
@@ -143,6 +147,9 @@ namespace UnityEngine
                 ? language : SystemLanguage.English;
             internetReachability = Environment.GetEnvironmentVariable("INTERNET") == "none"
                 ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+            RuntimePlatform runtime;
+            platform = Enum.TryParse(Environment.GetEnvironmentVariable("RUNTIME_PLATFORM"), true, out runtime)
+                ? runtime : RuntimePlatform.Android;
         }
 
         public static void OpenURL(string url) { Engine.Write("url " + url); }
