@@ -183,8 +183,8 @@ public class Stage10Manager : MonoBehaviour
 
     void SendAnalytics(string action)
     {
-        var parameters58 = new Dictionary<string, object>();
-        parameters58.Add("Stage10", action);
-        AnalyticsEvent.Custom("ST9-16", parameters58);
+        var parameters = new Dictionary<string, object>();
+        parameters.Add("Stage10", action);
+        AnalyticsEvent.Custom("ST9-16", parameters);
     }
 }

@@ -269,8 +269,8 @@ public class Stage11Manager : MonoBehaviour
 
     void SendAnalytics(string action)
     {
-        var parameters65 = new Dictionary<string, object>();
-        parameters65.Add("Stage11", action);
-        AnalyticsEvent.Custom("ST9-16", parameters65);
+        var parameters = new Dictionary<string, object>();
+        parameters.Add("Stage11", action);
+        AnalyticsEvent.Custom("ST9-16", parameters);
     }
 }

@@ -110,8 +110,8 @@ public class Stage1Manager : MonoBehaviour
     
     void SendAnalytics(string action)
     {
-        var parameters53 = new Dictionary<string, object>();
-        parameters53.Add("Stage1", action);
-        AnalyticsEvent.Custom("ST1-8", parameters53);
+        var parameters = new Dictionary<string, object>();
+        parameters.Add("Stage1", action);
+        AnalyticsEvent.Custom("ST1-8", parameters);
     }
 }

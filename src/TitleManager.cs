@@ -135,8 +135,8 @@ public class TitleManager : MonoBehaviour
     {
         Application.OpenURL(awakeAdURL);
 
-        var parameters12 = new Dictionary<string, object>();
-        parameters12.Add("Title", "PanelAd");
-        AnalyticsEvent.Custom("iconLink", parameters12);
+        var parameters = new Dictionary<string, object>();
+        parameters.Add("Title", "PanelAd");
+        AnalyticsEvent.Custom("iconLink", parameters);
     }
 }
