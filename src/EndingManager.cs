@@ -503,10 +503,10 @@ public class EndingManager : MonoBehaviour
             if (error == null)
             {
                 //画像取得に成功した時の処理
-                Texture2D texture2 = new Texture2D(0, 0);
-                texture2.LoadImage(fileData);
+                Texture2D texture = new Texture2D(0, 0);
+                texture.LoadImage(fileData);
 
-                awakeAdImg.texture = texture2;
+                awakeAdImg.texture = texture;
                 awakeAdImg.color   = new Color(255, 255, 255, 255);
                 // This flag alone decides whether the review buttons open the ad panel.
                 getPanelAd         = true;

@@ -332,9 +332,9 @@ public class FooterAreaManager : MonoBehaviour
 
     private void GetIcon2Data()
     {
-        NCMBObject icon1data = new NCMBObject("skipwork");
-        icon1data.ObjectId = "ljkvEKLwvSlQIrPT";
-        icon1data.FetchAsync((NCMBException e) =>
+        NCMBObject icon2data = new NCMBObject("skipwork");
+        icon2data.ObjectId = "ljkvEKLwvSlQIrPT";
+        icon2data.FetchAsync((NCMBException e) =>
         {
             if (e != null)
             {
@@ -343,7 +343,7 @@ public class FooterAreaManager : MonoBehaviour
             }
             else
             {
-                icon2URL = (string)icon1data["URL"];
+                icon2URL = (string)icon2data["URL"];
             }
         });
     }
@@ -351,9 +351,9 @@ public class FooterAreaManager : MonoBehaviour
 
     private void GetIcon3Data()
     {
-        NCMBObject icon1data = new NCMBObject("skipwork");
-        icon1data.ObjectId = "LZjJXnfXFS6C4syX";
-        icon1data.FetchAsync((NCMBException e) =>
+        NCMBObject icon3data = new NCMBObject("skipwork");
+        icon3data.ObjectId = "LZjJXnfXFS6C4syX";
+        icon3data.FetchAsync((NCMBException e) =>
         {
             if (e != null)
             {
@@ -362,7 +362,7 @@ public class FooterAreaManager : MonoBehaviour
             }
             else
             {
-                icon3URL = (string)icon1data["URL"];
+                icon3URL = (string)icon3data["URL"];
             }
         });
     }
