@@ -129,7 +129,7 @@ public static class Scenes
     [Scene]
     static void Stage0()
     {
-        Stage0Manager m = Stage<Stage0Manager>(0, out UIManager ui);
+        Stage0Manager m = Stage<Stage0Manager>(0, out _);
         m.fadePanel = Obj("fadePanel");
         m.fadePanel.AddComponent<Image>().color = new Color(0, 0, 0, 0);
         Fill(m, "sweat1 sweat2 door2");
@@ -138,7 +138,7 @@ public static class Scenes
     [Scene]
     static void Stage1()
     {
-        Fill(Stage<Stage1Manager>(1, out UIManager ui), "boss3 boss4 bucket3 otsu1");
+        Fill(Stage<Stage1Manager>(1, out _), "boss3 boss4 bucket3 otsu1");
     }
 
     [Scene]
@@ -154,7 +154,7 @@ public static class Scenes
     static void Stage9()
     {
         Type tire = typeof(Stage9_Item1);
-        Stage9Manager m = Fill(Stage<Stage9Manager>(9, out UIManager ui, tire, tire, tire, typeof(Stage9_Item4)),
+        Stage9Manager m = Fill(Stage<Stage9Manager>(9, out _, tire, tire, tire, typeof(Stage9_Item4)),
             "boss4 boss19 otsu1 otsu2 hole1 hole2 tire2_2 tire2_3 tire2_4");
         m.tire2_1.tag = "tire";
         Obj("sand").tag = "sand";
@@ -163,7 +163,7 @@ public static class Scenes
     [Scene]
     static void Stage10()
     {
-        Stage10Manager m = Fill(Stage<Stage10Manager>(10, out UIManager ui, typeof(Stage10_Item1)),
+        Stage10Manager m = Fill(Stage<Stage10Manager>(10, out _, typeof(Stage10_Item1)),
             "boss13 boss14 boss15 boss29 otsu1 otsu2 police1 boy2 mam2 bear2");
         m.boss2.tag = "boss2";
     }
@@ -181,7 +181,7 @@ public static class Scenes
     [Scene]
     static void Stage17()
     {
-        Stage17Manager m = Fill(Stage<Stage17Manager>(17, out UIManager ui, typeof(Stage17_Item1), typeof(Stage17_Item2)),
+        Stage17Manager m = Fill(Stage<Stage17Manager>(17, out _, typeof(Stage17_Item1), typeof(Stage17_Item2)),
             "boss4 boss45 boss46 boss47 otsu1 doll2 eventPoint");
         m.hole3.tag = "hole";
         m.boss2.tag = "boss2";
@@ -190,7 +190,7 @@ public static class Scenes
     [Scene]
     static void Stage18()
     {
-        Stage18Manager m = Fill(Stage<Stage18Manager>(18, out UIManager ui, typeof(Stage18_Item1)),
+        Stage18Manager m = Fill(Stage<Stage18Manager>(18, out _, typeof(Stage18_Item1)),
             "boss4 boss14 boss42 boss48 boss61 boss62 otsu1 otsu2 crack2 crack3 crack4");
         m.crack1_R.tag = "crack_R";
         m.crack1_L.tag = "crack_L";
@@ -199,7 +199,7 @@ public static class Scenes
     [Scene]
     static void Stage19()
     {
-        Stage19Manager m = Fill(Stage<Stage19Manager>(19, out UIManager ui, typeof(Stage19_Item1), typeof(Stage19_Item2)),
+        Stage19Manager m = Fill(Stage<Stage19Manager>(19, out _, typeof(Stage19_Item1), typeof(Stage19_Item2)),
             "boss4 boss13 boss14 boss43 boss45 otsu1 otsu2 otsu3 otsu4 buka2 buka8 hole3 trashbox2 scoop grass2");
         m.hole3.tag = "hole";
         m.crack5.tag = "crack_R";
@@ -208,7 +208,7 @@ public static class Scenes
     [Scene]
     static void Stage22()
     {
-        Stage22Manager m = Fill(Stage<Stage22Manager>(22, out UIManager ui, typeof(Stage22_Item1), typeof(Stage22_Item2), typeof(Stage22_Item3)),
+        Stage22Manager m = Fill(Stage<Stage22Manager>(22, out _, typeof(Stage22_Item1), typeof(Stage22_Item2), typeof(Stage22_Item3)),
             "boss13 boss15 boss36 boss40 boss53 otsu1 otsu2 boy3 boy4 okama9 rod1 rod2");
         m.okama10.tag = "okama";
         m.boss2.tag = "boss2";

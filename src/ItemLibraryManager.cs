@@ -113,7 +113,7 @@ public class ItemLibraryManager : MonoBehaviour
 
         for(int i=1; i<=26; i++)
         {
-            itemNumber[i] = PlayerPrefs.GetInt("ITEM" + (i), 0);
+            itemNumber[i] = PlayerPrefs.GetInt("ITEM" + i, 0);
     
             // If "ITEMn" is missing or 0, the tap trigger is disabled and the noGet sprite is
             // shown.

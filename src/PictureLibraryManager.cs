@@ -189,7 +189,7 @@ public class PictureLibraryManager : MonoBehaviour
 
         for (int i = 1; i <= 32; i++)
         {
-            pictureNumber[i] = PlayerPrefs.GetInt("PICTURE" + (i), 0);
+            pictureNumber[i] = PlayerPrefs.GetInt("PICTURE" + i, 0);
 
             if (pictureNumber[i] == 0)
             {

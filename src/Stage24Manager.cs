@@ -54,8 +54,7 @@ public class Stage24Manager : MonoBehaviour
         // 150 steps of 0.008 add 1.2 alpha, which reaches opaque.
         if (fadeOut && fadeValue < 150)
         {
-            Image fade = fadePanel_image;
-            fade.color += new Color(0, 0, 0, 0.008f);
+            fadePanel_image.color += new Color(0, 0, 0, 0.008f);
             fadeValue++;
         }
         else if (fadeOut && fadeValue >= 150)
@@ -79,8 +78,7 @@ public class Stage24Manager : MonoBehaviour
 
         if (fadeIn && fadeValue < 150)
         {
-            Image fade = fadePanel_image;
-            fade.color -= new Color(0, 0, 0, 0.008f);
+            fadePanel_image.color -= new Color(0, 0, 0, 0.008f);
             fadeValue++;
         }
         else if (fadeIn && fadeValue >= 150)
